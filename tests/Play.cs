@@ -22,16 +22,18 @@ public static class Play
 	// Runs the commands and returns the last screen.
 	public static string Run(params string[] commands)
 	{
-		return commands.Select(Player.Command).Last();
+		string screen = null;
+		foreach (string command in commands) screen = Player.Command(command);
+		return screen;
 	}
 
-	// What the console shows while the commands run.
-	public static string Log(params string[] commands)
+	// What the console shows while the game does something.
+	public static string Log(Action action)
 	{
 		TextWriter console = Console.Out;
 		StringWriter log = new StringWriter();
 		Console.SetOut(log);
-		try { Run(commands); }
+		try { action(); }
 		finally { Console.SetOut(console); }
 		return log.ToString();
 	}

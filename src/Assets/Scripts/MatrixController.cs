@@ -352,6 +352,7 @@ public class MatrixController : MonoBehaviour {
 		{
 			elementsList.Remove(el);
 			el.deleteElement();
+			return;
 		}
 		else
 		{
