@@ -524,6 +524,12 @@ public class MatrixController : MonoBehaviour {
 			newPosY+=offset;
 			newPosZ = transform.localPosition.y+3;
 		}
+		setFreeCells();
+		firstElementSnapshots.Clear();
+		secondElementSnapshots.Clear();
+		thirdElementSnapshots.Clear();
+		fourthElementSnapshots.Clear();
+		fifthElementSnapshots.Clear();
 	}
 	
 	//backlight of move
