@@ -686,6 +686,7 @@ public class MatrixController : MonoBehaviour {
 			RaycastHit hit = new RaycastHit();
 			if (Physics.Raycast(ray, out hit))
 			{
+				if (hit.transform.GetComponent<Cell>()!=null) selectedCell = hit.transform.GetComponent<Cell>();
 				Element el=null;
 				for (int i=0; i<elementsList.Count; i++)
 				{
