@@ -27,6 +27,7 @@ public static class Player
 		Engine.scenes["EditorScene"] = () => Board(true);
 		Application.LoadLevel("SplashScene");
 		Engine.Frame();
+		Engine.Frame();
 		return Screen();
 	}
 

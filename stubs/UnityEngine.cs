@@ -154,9 +154,7 @@ namespace UnityEngine
 		public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
 	}
 
-	public class Behaviour : Component { }
-
-	public class MonoBehaviour : Behaviour
+	public class MonoBehaviour : Component
 	{
 		public void Invoke(string methodName, float time)
 		{
@@ -178,7 +176,7 @@ namespace UnityEngine
 	}
 
 	// Orthographic, looking along +z: a screen point is the world point straight in front of the camera.
-	public class Camera : Behaviour
+	public class Camera : Component
 	{
 		public float orthographicSize = 5, pixelWidth = 640, pixelHeight = 960;
 
@@ -187,7 +185,7 @@ namespace UnityEngine
 		public Ray ScreenPointToRay(Vector3 p)
 		{
 			Vector3 c = transform.position;
-			return new Ray(new Vector3(c.x + (p.x - pixelWidth / 2) * unit, c.y + (p.y - pixelHeight / 2) * unit, c.z), new Vector3(0, 0, 1));
+			return new Ray(new Vector3(c.x + (p.x - pixelWidth / 2) * unit, c.y + (p.y - pixelHeight / 2) * unit, c.z));
 		}
 
 		public Vector3 WorldToScreenPoint(Vector3 p)
@@ -199,8 +197,8 @@ namespace UnityEngine
 
 	public struct Ray
 	{
-		public Vector3 origin, direction;
-		public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction; }
+		public Vector3 origin;
+		public Ray(Vector3 origin) { this.origin = origin; }
 	}
 
 	public struct RaycastHit
