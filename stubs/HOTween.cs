@@ -47,8 +47,9 @@ namespace Holoville.HOTween
 		{
 			var property = target.GetType().GetProperty(name);
 			var field = target.GetType().GetField(name);
-			if (value != null) { if (property != null) property.SetValue(target, value); else field.SetValue(target, value); }
-			return property != null ? property.GetValue(target) : field.GetValue(target);
+			if (value == null) return property != null ? property.GetValue(target) : field.GetValue(target);
+			if (property != null) property.SetValue(target, value); else field.SetValue(target, value);
+			return value;
 		}
 
 		static float Ease(EaseType ease, float t)
