@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
@@ -32,7 +33,7 @@ namespace UnityEngine
 			Send(c, "OnEnable");
 		}
 
-		static List<Component> Live()
+		internal static List<Component> Live()
 		{
 			List<Component> all = new List<Component>();
 			foreach (GameObject go in objects) all.AddRange(go.components);
@@ -54,7 +55,6 @@ namespace UnityEngine
 			Input.keysUp.Clear();
 			if (nextScene == null) return;
 			foreach (GameObject go in objects.ToArray()) Object.Destroy(go);
-			invokes.Clear();
 			Application.loadedLevelName = nextScene;
 			building = true;
 			scenes[nextScene]();
@@ -99,11 +99,7 @@ namespace UnityEngine
 
 		public static T[] FindObjectsOfType<T>() where T : Component
 		{
-			List<T> found = new List<T>();
-			foreach (GameObject go in Engine.objects)
-				foreach (Component c in go.components)
-					if (c is T) found.Add((T)c);
-			return found.ToArray();
+			return Engine.Live().OfType<T>().ToArray();
 		}
 	}
 
