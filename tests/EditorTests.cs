@@ -10,7 +10,7 @@ public class EditorTests
 		Play.Scene("EditorScene");
 		Play.Run("tap 1 1", "press target1", "press element2", "tap 0 1", "press elementright1");
 		Play.Run("tap 2 1", "press up", "tap 2 0", "press target2");
-		string screen = Play.Run("tap 0 1", "tap 2 1", "type edited", "press save");
+		string screen = Play.Run("tap 0 1", "tap 2 1", "tap 1 1", "press undo", "type edited", "press save");
 		Assert.Equal("2^2.", Play.At(screen, 2, 0));
 		Assert.DoesNotContain("win label", screen);
 		string saved = File.ReadAllText("DesktopsquaresLevel_edited.txt");

@@ -63,6 +63,9 @@ public class PlayTests
 		screen = Play.Run("press undo");
 		Assert.Equal("3v..", Play.At(screen, 0, 0));
 		Assert.Contains("moves: 0", screen);
+		Play.Scene("GameplayScene", 3);
+		screen = Play.Run("tap 0 6", "press undo");
+		Assert.Equal("5v5.", Play.At(screen, 0, 6));
 	}
 
 	[Fact]

@@ -52,6 +52,7 @@ public class MatrixController : MonoBehaviour {
 	private List<HistoryData> fifthElementSnapshots = new List<HistoryData>();
 	
 	private List<int> hintsList = new List<int>();
+	private List<Element> removedElements = new List<Element>();
 	
 	private int _movesCount;
 	private int _hintMovesCount;
@@ -351,6 +352,7 @@ public class MatrixController : MonoBehaviour {
 		if (rowCoordinates>rowsCount-1 || rowCoordinates<0 || columnCoordinates>columnsCount-1 || columnCoordinates<0)
 		{
 			elementsList.Remove(el);
+			removedElements.Add(el);
 			el.deleteElement();
 			return;
 		}
@@ -530,6 +532,7 @@ public class MatrixController : MonoBehaviour {
 		thirdElementSnapshots.Clear();
 		fourthElementSnapshots.Clear();
 		fifthElementSnapshots.Clear();
+		removedElements.Clear();
 	}
 	
 	//backlight of move
@@ -572,6 +575,12 @@ public class MatrixController : MonoBehaviour {
 	
 	public void undo()
 	{
+		List<HistoryData>[] snapshots = {firstElementSnapshots, secondElementSnapshots, thirdElementSnapshots, fourthElementSnapshots, fifthElementSnapshots};
+		foreach (Element el in removedElements.FindAll(x => _movesCount>0 && snapshots[x.type-1].Count==movesCount))
+		{
+			removedElements.Remove(el);
+			addElementOnMatrix(cellsList[el.startCellIndex], el.type, el.startMoveType);
+		}
 		foreach (Element el in elementsList)
 		{
 			Debug.Log("el type"+el.type);
@@ -605,7 +614,10 @@ public class MatrixController : MonoBehaviour {
 		}
 		
 		if (movesCount>0)
-			_movesCount--;	
+		{
+			_movesCount--;
+			if (hintsList.Count>0) hintsList.RemoveAt(hintsList.Count-1);
+		}
 		setFreeCells ();
 	}
 	
