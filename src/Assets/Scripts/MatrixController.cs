@@ -576,7 +576,7 @@ public class MatrixController : MonoBehaviour {
 	public void undo()
 	{
 		List<HistoryData>[] snapshots = {firstElementSnapshots, secondElementSnapshots, thirdElementSnapshots, fourthElementSnapshots, fifthElementSnapshots};
-		foreach (Element el in removedElements.FindAll(x => _movesCount>0 && snapshots[x.type-1].Count==movesCount))
+		foreach (Element el in removedElements.FindAll(x => snapshots[x.type-1].Count==movesCount))
 		{
 			removedElements.Remove(el);
 			addElementOnMatrix(cellsList[el.startCellIndex], el.type, el.startMoveType);
