@@ -112,12 +112,11 @@ public class MatrixController : MonoBehaviour {
 	
 	private void initLevel()
 	{
-		TextAsset levelTetxt  = (TextAsset)Resources.Load("levels/DesktopsquaresLevel_"+GameDataController.instance.level);
-		string s = levelTetxt.text.ToString();
-		string[] lines = s.Split(new char[] {'\n'});
+		TextAsset levelText  = (TextAsset)Resources.Load("levels/DesktopsquaresLevel_"+GameDataController.instance.level);
+		string[] lines = levelText.text.Split(new char[] {'\n'});
 		
 		string[] levelValues = lines[0].Split(new char[] {':'});
-		string[] moveType = lines[1].Split(new char[] {':'});
+		string[] typeValues = lines[1].Split(new char[] {':'});
 		string[] elementClickType = lines[2].Split(new char[]{':'});
 		
 		string[]directionCells = lines[3].Split(new char[]{':'});
@@ -146,15 +145,15 @@ public class MatrixController : MonoBehaviour {
 		for (int i=0; i<levelValues.Length-1; i++)
 		{
 			int index=-1;
-			int el=-1;
-			int moveType_=-1;
+			int type=-1;
+			int moveType=-1;
 			
 			int.TryParse(levelValues[i],out index);
-			int.TryParse(moveType[i],out el);
-			int.TryParse(elementClickType[i],out moveType_);
+			int.TryParse(typeValues[i],out type);
+			int.TryParse(elementClickType[i],out moveType);
 			elements[i]=index;
-			elementsTypes[i]=el;
-			elementsMoveTypes[i]=moveType_;
+			elementsTypes[i]=type;
+			elementsMoveTypes[i]=moveType;
 		}
 		
 		for (int i=0; i<directionCells.Length-1; i++)
