@@ -199,8 +199,8 @@ public class MatrixController : MonoBehaviour {
 	
 	private void createMatrix()
 	{
-		float newPosY = transform.localPosition.x-2;
-		float newPosZ = transform.localPosition.y+3;
+		float newPosX = transform.localPosition.x-2;
+		float newPosY = transform.localPosition.y+3;
 		
 		int cellIndex=0;
 		
@@ -220,7 +220,7 @@ public class MatrixController : MonoBehaviour {
 				c._columnId = column;
 				
 				c.transform.parent = transform;
-				c.transform.localPosition = new Vector3(newPosY, newPosZ, -0.1f);
+				c.transform.localPosition = new Vector3(newPosX, newPosY, -0.1f);
 				
 				if (!editor)
 				{
@@ -254,7 +254,7 @@ public class MatrixController : MonoBehaviour {
 							GameObject elementGo = (GameObject)Instantiate(Resources.Load("Prefabs/element"));
 							Element e = elementGo.GetComponent<Element>();
 							e.type=elementsTypes[i];
-							e.transform.localPosition = new Vector3(newPosY, newPosZ, -0.3f);
+							e.transform.localPosition = new Vector3(newPosX, newPosY, -0.3f);
 							e.setMoveType(elementsMoveTypes[i]);
 							e.transform.parent = transform;
 							e.cellIndex=cellIndex;
@@ -266,12 +266,12 @@ public class MatrixController : MonoBehaviour {
 					}
 				}
 				
-				newPosZ -= offset;				
+				newPosY -= offset;				
 				cellIndex++;
 			}
 			
-			newPosY+=offset;
-			newPosZ = transform.localPosition.y+3;
+			newPosX+=offset;
+			newPosY = transform.localPosition.y+3;
 		}
 	}
 	
@@ -488,8 +488,8 @@ public class MatrixController : MonoBehaviour {
 		}
 		elementsList.Clear();
 		
-		float newPosY = transform.localPosition.x-2;
-		float newPosZ = transform.localPosition.y+3;
+		float newPosX = transform.localPosition.x-2;
+		float newPosY = transform.localPosition.y+3;
 		
 		int cellIndex=0;
 		
@@ -506,7 +506,7 @@ public class MatrixController : MonoBehaviour {
 							GameObject elementGo = (GameObject)Instantiate(Resources.Load("Prefabs/element"));
 							Element e = elementGo.GetComponent<Element>();
 							e.type=elementsTypes[i];
-							e.transform.localPosition = new Vector3(newPosY, newPosZ, -0.3f);
+							e.transform.localPosition = new Vector3(newPosX, newPosY, -0.3f);
 							e.setMoveType(elementsMoveTypes[i]);
 							e.transform.parent = transform;
 							e.cellIndex=cellIndex;
@@ -518,12 +518,12 @@ public class MatrixController : MonoBehaviour {
 					}
 				}
 				
-				newPosZ -= offset;				
+				newPosY -= offset;				
 				cellIndex++;
 			}
 			
-			newPosY+=offset;
-			newPosZ = transform.localPosition.y+3;
+			newPosX+=offset;
+			newPosY = transform.localPosition.y+3;
 		}
 		setFreeCells();
 		firstElementSnapshots.Clear();
