@@ -396,24 +396,24 @@ public class MatrixController : MonoBehaviour {
 	{
 		bool won = true;
 		
-		List<Cell> tmp = new List<Cell>();
+		List<Cell> targetCells = new List<Cell>();
 		try{
 		for (int i=0; i<cellsList.Count; i++)
 		{
 			if (cellsList[i].type!=0)
 			{
-				tmp.Add(cellsList[i]);
+				targetCells.Add(cellsList[i]);
 			}
 		}
-		for (int i=0; i<tmp.Count; i++)
+		for (int i=0; i<targetCells.Count; i++)
 		{
-			if (tmp[i].isFree)
+			if (targetCells[i].isFree)
 			{
 				won = false;
 				break;
 			}
 			
-			if (tmp[i].type!=elementsList.Find(x => x.cellIndex == tmp[i].index).type)
+			if (targetCells[i].type!=elementsList.Find(x => x.cellIndex == targetCells[i].index).type)
 			{
 				won = false;
 				break;
